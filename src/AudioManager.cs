@@ -17,9 +17,10 @@ public class AudioManager : MonoBehaviour
     {
         DontDestroyOnLoad(this.gameObject);
         INSTANCE = this;
-        // Only the stored value is restored here; the sources keep their Inspector volume until
-        // SetSoundVolume is called.
+        // The stored value is restored into both sources too.
         soundVolume = PlayerPrefs.GetFloat(AUDIO_PREFS, 0.5f);
+        cameraSource.volume = soundVolume;
+        bgMusicSource.volume = soundVolume;
         bgMusicSource.Play();
     }
 

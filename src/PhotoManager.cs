@@ -309,10 +309,9 @@ public class PhotoManager : MonoBehaviour
             isPerfectPhoto = false;
         }
 
-        // Integer division: fewer than four boundaries gives 0, so only full framing earns the
-        // base reward.
-        var likes = GetLikesForPhoto(item, boundariesAmount / 4);
-        var followers = GetNewFollowerCount(item, boundariesAmount / 4);
+        // Each of the four boundaries in frame earns a quarter of the base reward.
+        var likes = GetLikesForPhoto(item, boundariesAmount / 4f);
+        var followers = GetNewFollowerCount(item, boundariesAmount / 4f);
         // Stored value is the new total followers, not the gain alone.
         followers = followers + Mathf.RoundToInt(MainSceneManager.INSTANCE._followers);
         MainSceneManager.INSTANCE._newfollowers = followers;
@@ -364,9 +363,9 @@ public class PhotoManager : MonoBehaviour
         float xPos = Mathf.Min(Mathf.Max(photoWidth / 2, mousePos.x), width - photoWidth / 2);
         float yPos = Mathf.Min(Mathf.Max(photoHeight / 2, mousePos.y), height - photoHeight / 2);
 
-        // The unclamped mouse position is used here, so the test can differ from the drawn frame
-        // near screen edges.
-        var worldMousePos = Camera.main.ScreenToWorldPoint(mousePos);
+        // The clamped centre is used, so the test matches the drawn and captured frame near screen
+        // edges.
+        var worldMousePos = Camera.main.ScreenToWorldPoint(new Vector3(xPos, yPos, 0));
         
 
         Dictionary<int, List<ItemBoundary>> overlaps = new Dictionary<int, List<ItemBoundary>>();

@@ -74,7 +74,7 @@ public class UIPhoto : MonoBehaviour
 
     void OnEnable()
     {
-        // Subscribes to screenshot events; no matching unsubscribe is shown.
+        // Subscribes to screenshot events; OnDisable unsubscribes.
         PhotoManager.onScreeShotTaken += RefreshImg;
 
         // update the username
@@ -85,6 +85,11 @@ public class UIPhoto : MonoBehaviour
 
         GlobalUsername.text = "@" + MainSceneManager.INSTANCE._instagramname;
         GlobaFollowers.text = MainSceneManager.INSTANCE._followers.ToString() + " followers";
+    }
+
+    void OnDisable()
+    {
+        PhotoManager.onScreeShotTaken -= RefreshImg;
     }
 
     string GetScreenShotName()
