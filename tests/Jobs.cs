@@ -156,7 +156,7 @@ public class Jobs : Playing
         var paused = Play("esc", "wait 10");
         Assert.Contains("PauseMenu", paused);
         Assert.DoesNotContain($"Likes: {Main._mylikesonpost}", paused);
-        Assert.DoesNotContain("TrendPanel", paused);
+        Assert.Null(Main.trendstuff);
         Play("click UIPhoto.OnButtonPhoneBack", "left");
         Assert.False(Main.phototaken);
         Assert.DoesNotContain("PauseMenu", Play("click PhotoManager.OnbuttonPause"));

@@ -8,17 +8,17 @@ public class Rules : Playing
 {
     float baseLikes, spread;
 
-    /// <summary>Back from the last post, then a photo at the aim, with the trend set just before it when one is given.</summary>
-    string Shot(string aim, Category? trend = null)
+    /// <summary>
+    /// Back from the last post, then a photo at the aim with a trend of that category set just before it, in place
+    /// of the random one that TrendsManager starts 5 s in. No item is of category NONE.
+    /// </summary>
+    string Shot(string aim, Category trend = Category.NONE)
     {
         Play("click UIPhoto.OnButtonPhoneBack", "wait 1.1");
-        if (trend != null)
-        {
-            var asset = new ScriptableTrend();
-            typeof(ScriptableTrend).GetField("trendCategory", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(asset, trend.Value);
-            Object.FindObjectsOfType<PhotoManager>()[0].SetTrend(asset);
-            Main.trendstuff = asset;
-        }
+        var asset = new ScriptableTrend();
+        typeof(ScriptableTrend).GetField("trendCategory", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(asset, trend);
+        Object.FindObjectsOfType<PhotoManager>()[0].SetTrend(asset);
+        Main.trendstuff = asset;
         float followers = Main._followers;
         baseLikes = 10 + (followers + 100) * 1.5f;
         spread = 5 + followers * 0.1f + 1;
