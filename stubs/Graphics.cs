@@ -22,7 +22,7 @@ namespace UnityEngine
         public void Render() => targetTexture?.Fill(backgroundColor);
     }
 
-    public enum TextureFormat { RGB24, RGBA32 }
+    public enum TextureFormat { RGB24 }
 
     /// <summary>8-bit RGBA pixels, row by row from the bottom.</summary>
     public class Texture : Object

@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     /// <summary>The host presses a key or a mouse button for one frame and moves the mouse.</summary>
     public static class Input
