@@ -15,6 +15,12 @@ public class AudioManager : MonoBehaviour
     [SerializeField] private AudioSource bgMusicSource;
     public void Awake()
     {
+        // A reload of the first scene brings another manager; the one kept across loads stays.
+        if (INSTANCE != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
         DontDestroyOnLoad(this.gameObject);
         INSTANCE = this;
         // The stored value is restored into both sources too.

@@ -168,12 +168,11 @@ public class PhotoManager : MonoBehaviour
         RenderTexture.active = screenTexture;
 
         float screenShotXPos = Mathf.Min(Mathf.Max(0, mousePos.x - photoWidth / 2), Screen.width - photoWidth);
-        // Y is flipped from screen space, where the origin is bottom-left, before clamping to the
-        // texture.
-        float screenShotYPos = Mathf.Min(Mathf.Max(0, Screen.height - mousePos.y - photoHeight / 2),
+        // The read region, like screen space, has its origin at the bottom left.
+        float screenShotYPos = Mathf.Min(Mathf.Max(0, mousePos.y - photoHeight / 2),
             Screen.height - photoHeight);
         
-        texture2D.ReadPixels(new Rect(screenShotXPos, screenShotYPos, photoHeight, photoWidth), 0, 0);
+        texture2D.ReadPixels(new Rect(screenShotXPos, screenShotYPos, photoWidth, photoHeight), 0, 0);
         
         camera.targetTexture = null;
         RenderTexture.active = null;
@@ -181,6 +180,7 @@ public class PhotoManager : MonoBehaviour
 
         // PNG round trip yields a readable copy for per-pixel editing.
         byte[] bytes = texture2D.EncodeToPNG();
+        Destroy(texture2D);
 
         Texture2D tx = new Texture2D(2, 2);
         tx.LoadImage(bytes);

@@ -64,9 +64,8 @@ public class TrendsManager : MonoBehaviour
         // Duration is chosen independently of the trend picked.
         trendActiveTimeLeft = trendActiveTimes[UnityEngine.Random.Range(0, trendActiveTimes.Length)];
         activeTrend = allTrends[UnityEngine.Random.Range(0, allTrends.Count)];
-        // Rerolls until it differs from the previous trend; with only one trend in the list this
-        // never ends.
-        while (activeTrend == lastTrend)
+        // Rerolls until it differs from the previous trend; a single trend in the list repeats.
+        while (activeTrend == lastTrend && allTrends.Count > 1)
         {
             Debug.Log("Check");
             activeTrend = allTrends[UnityEngine.Random.Range(0, allTrends.Count)];

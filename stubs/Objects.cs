@@ -8,6 +8,13 @@ namespace UnityEngine
 
         internal Object Copy() => (Object)MemberwiseClone();
 
+        /// <summary>As in Unity, a destroyed object, or a component of one, equals null.</summary>
+        public static bool operator ==(Object a, Object b) => ReferenceEquals(Gone(a) ? null : a, Gone(b) ? null : b);
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public override bool Equals(object other) => base.Equals(other);
+        public override int GetHashCode() => base.GetHashCode();
+        static bool Gone(Object o) => o is GameObject { destroyed: true } || o is Component { gameObject.destroyed: true };
+
         /// <summary>Copies the object, its children and their components under parent, at the parent's position.</summary>
         public static GameObject Instantiate(GameObject original, Transform parent) => Host.Instantiate(original, parent);
 

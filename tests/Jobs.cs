@@ -169,7 +169,9 @@ public class Jobs : Playing
         InGame();
         Photo(Dog);
         Play("esc");
-        Assert.StartsWith("[MainApp, MainMenu]", Play("click PauseMenu.BackToMainMenu"));
+        var menu = Play("click PauseMenu.BackToMainMenu");
+        Assert.StartsWith("[MainApp, MainMenu]", menu);
+        Assert.Single(Regex.Matches(menu, "Music: playing"));
         Play("type Bo", "click MainMenuManager.LoadLevel", "click MainMenuManager.LoadIngamescene");
         Assert.Contains("PostName: @Bo", Photo(Dog));
     }

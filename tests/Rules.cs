@@ -72,7 +72,7 @@ public class Rules : Playing
     }
 
     [Fact]
-    public void Trends_never_repeat_back_to_back()
+    public void Trends_never_repeat_back_to_back_but_a_single_one_returns()
     {
         InGame();
         var trends = new List<ScriptableTrend>();
@@ -84,5 +84,20 @@ public class Rules : Playing
         }
         Assert.Equal(15, trends.Count);
         Assert.All(trends.Zip(trends.Skip(1)), pair => Assert.NotSame(pair.First, pair.Second));
+
+        var trendsManager = Object.FindObjectsOfType<TrendsManager>()[0];
+        var allTrends = typeof(TrendsManager).GetField("allTrends", BindingFlags.Instance | BindingFlags.NonPublic);
+        allTrends.SetValue(trendsManager, new List<ScriptableTrend> { trends[0] });
+        // A single trend comes back after its wait; run apart, so that a reroll that never ends fails here.
+        var returns = Task.Run(() =>
+        {
+            for (int starts = 0; starts < 2; starts++)
+            {
+                while (Main.trendstuff != null) Host.Frame(Game.FrameTime);
+                while (Main.trendstuff == null) Host.Frame(Game.FrameTime);
+            }
+        });
+        Assert.True(returns.Wait(TimeSpan.FromSeconds(20)));
+        Assert.Same(trends[0], Main.trendstuff);
     }
 }
