@@ -365,13 +365,13 @@ public class PhotoManager : MonoBehaviour
 
         // The clamped centre is used, so the test matches the drawn and captured frame near screen
         // edges.
-        var worldMousePos = Camera.main.ScreenToWorldPoint(new Vector3(xPos, yPos, 0));
+        var worldCapturePos = Camera.main.ScreenToWorldPoint(new Vector3(xPos, yPos, 0));
         
 
         Dictionary<int, List<ItemBoundary>> overlaps = new Dictionary<int, List<ItemBoundary>>();
         var xScale = unitsPerPixel * photoWidth;
         var yScale = unitsPerPixel * photoHeight;
-        var psPos = new Vector2(xScale, yScale);
+        var boxSize = new Vector2(xScale, yScale);
 
         
         foreach (var item in items)
@@ -379,7 +379,7 @@ public class PhotoManager : MonoBehaviour
             var boundariesInRange = new List<ItemBoundary>();
             foreach (var boundary in item.GetBoundaries())
             {
-                if (IsBoundaryInRange(boundary.transform.position, psPos, worldMousePos))
+                if (IsBoundaryInRange(boundary.transform.position, boxSize, worldCapturePos))
                 {
                     boundariesInRange.Add(boundary);
                 }
