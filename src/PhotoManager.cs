@@ -155,13 +155,12 @@ public class PhotoManager : MonoBehaviour
         UpdateAllSceneItems();
         
         var camera = Camera.main;
-        var cameraCaptureSize = new Vector2(Screen.width, Screen.height);
         var mousePos = Input.mousePosition;
 
         // Scoring runs before rendering so rewards use the same mouse position as the capture.
         Tuple<bool, ScriptableItem> processingResults = ProcessImageBoundaries(mousePos);
 
-        RenderTexture screenTexture = new RenderTexture((int) cameraCaptureSize.x, (int) cameraCaptureSize.y, 24);
+        RenderTexture screenTexture = new RenderTexture(Screen.width, Screen.height, 24);
         camera.targetTexture = screenTexture;
         Texture2D texture2D = new Texture2D(photoWidth, photoHeight, TextureFormat.RGB24, false);
         camera.Render();

@@ -94,9 +94,7 @@ public class UIPhoto : MonoBehaviour
 
     string GetScreenShotName()
     {
-        var dataPath = Application.dataPath;
-
-        return string.Format("{0}/random.png", dataPath);
+        return string.Format("{0}/random.png", Application.dataPath);
     }
 
     // to refesh what is being show on the phone screen
