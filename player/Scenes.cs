@@ -30,7 +30,7 @@ public static class Scenes
             "likesModifier", likes, "followersModifier", followers);
 
     /// <summary>Sets fields by name, in pairs of name and value.</summary>
-    static T With<T>(T target, params object[] fields)
+    public static T With<T>(T target, params object[] fields)
     {
         for (int i = 0; i < fields.Length; i += 2)
             target.GetType().GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -15,8 +14,7 @@ public class Rules : Playing
     string Shot(string aim, Category trend = Category.NONE)
     {
         Play("click UIPhoto.OnButtonPhoneBack", "wait 1.1");
-        var asset = new ScriptableTrend();
-        typeof(ScriptableTrend).GetField("trendCategory", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(asset, trend);
+        var asset = Scenes.With(new ScriptableTrend(), "trendCategory", trend);
         Object.FindObjectsOfType<PhotoManager>()[0].SetTrend(asset);
         Main.trendstuff = asset;
         float followers = Main._followers;
@@ -85,9 +83,7 @@ public class Rules : Playing
         Assert.Equal(15, trends.Count);
         Assert.All(trends.Zip(trends.Skip(1)), pair => Assert.NotSame(pair.First, pair.Second));
 
-        var trendsManager = Object.FindObjectsOfType<TrendsManager>()[0];
-        var allTrends = typeof(TrendsManager).GetField("allTrends", BindingFlags.Instance | BindingFlags.NonPublic);
-        allTrends.SetValue(trendsManager, new List<ScriptableTrend> { trends[0] });
+        Scenes.With(Object.FindObjectsOfType<TrendsManager>()[0], "allTrends", new List<ScriptableTrend> { trends[0] });
         // A single trend comes back after its wait; run apart, so that a reroll that never ends fails here.
         var returns = Task.Run(() =>
         {
